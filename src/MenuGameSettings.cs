@@ -70,7 +70,7 @@ public class MenuGameSettings : MenuScript
 				return;
 			}
 			Debug.Log("m_iEditions is " + this.m_iEdition);
-			this.m_GamePlayScript.SetSymbolTexture(this.m_GenericObjectsScript.GetEditionTexture(this.m_iEdition));
+			this.m_GamePlayScript.SetGameCardTexture(this.m_GenericObjectsScript.GetEditionTexture(this.m_iEdition));
 			// Board size follows difficulty: 0 gives 4x4, 1 gives 6x6, 2 gives 8x8. Mode 1 (duel)
 			// passes 2 as the third argument, other modes pass 1.
 			int tilesX = 4;

@@ -95,7 +95,7 @@ public class MenuHighscores : MenuScript{
 		m_vOldMousePos=Input.mousePosition;
 		
 		
-		if(Helper.instance.GetBuildType()==BUILDTYPE.NORMAL)
+		if(Helper.instance.GetBuildType()==BUILDTYPE.CLASSIC)
 			authToken="YOUR_AUTH_TOKEN_NORMAL";
 		else if(Helper.instance.GetBuildType()==BUILDTYPE.KIDS)
 			authToken="YOUR_AUTH_TOKEN_KIDS";
@@ -366,7 +366,7 @@ public class MenuHighscores : MenuScript{
 						m_iButtonIndex=i;
 						Debug.Log("try to play sound");
 						if(m_ButtonScriptArray[i].m_bPlayClickSound)							
-							Helper.instance.PlaySound(SOUNDNAMES.BUTTONCLICK);
+							Helper.instance.PlaySound((int)MainLoop.eSound.CLICK);
 						m_bBlockInput=true;
 						m_bAnimating=true;
 					}

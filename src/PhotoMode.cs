@@ -630,7 +630,7 @@ public class PhotoMode : MenuScript
 			//check if all additional animations are over
 			for(int i=0;i<m_AdditionalAnimationArray.Length;++i)
 			{
-				if(m_AdditionalAnimationArray[i] != null && m_AdditionalAnimationArray[i].isPlaying)
+				if(m_AdditionalAnimationArray[i] != null && m_AdditionalAnimationArray[i].isPlaying())
 				{
 					return;
 				}
