@@ -450,7 +450,7 @@ public class MenuMain : MenuScript
 				// frame, so alpha can end just under 0.5.
 				fAlpha = 1 - ( 0.5f - m_fEditionButtonTimer );
 				// Edition buttons sit at array index edition+8, so editions 1 to 4 map to slots 9
-				// to 12; slot 8 is the edition wisch button itself.
+				// to 12; slot 8 is the continue button.
 				Object[] rObj = m_ButtonScriptArray[oldEditionButtonIndex+8].m_Root.GetComponentsInChildren( typeof( Renderer ) );
 				Color col = Color.white;
 				
@@ -913,6 +913,13 @@ public class MenuMain : MenuScript
 			StartFadeOut();
 		}
 		
+			//show more screen
+		else if( strIdent == "more" )
+		{
+			m_iNextScene = 2;
+			StartFadeOut();
+		}
+		
 			//show photo mode
 		else if( strIdent == "photomode" )
 		{
@@ -1079,8 +1086,8 @@ public class MenuMain : MenuScript
 	
 		base.StartFadeIn();
 		
-		// Button 8, the edition selector, is shown only once the "normal" key exists in
-		// PlayerPrefs.
+		// Button 8, the continue button, is shown only while a saved game (the "normal" key)
+		// exists in PlayerPrefs.
 		if( !PlayerPrefs.HasKey( "normal" ) )		
 		{
 			m_ButtonScriptArray[8].SetActive( false );

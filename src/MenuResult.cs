@@ -133,7 +133,7 @@ public class MenuResult:MenuScript
 					Helper.instance.SetEdition(m_MainMenu.GetEdition()-1);
 					if(m_GameScript.GetAdventureLevel()>0)	//is advebnture mode, so go to next level
 					{
-						m_AdventureScript.StartNewAdventure();
+						m_AdventureScript.NextLevel();
 					}
 					else
 					{

@@ -115,7 +115,8 @@ namespace UnityEngine
 
 	/// <summary>
 	/// Every clip runs for a quarter of a second. A clip starts from the pose that the object's
-	/// descendants had when the scene was built, so parts that a script moved away come back.
+	/// descendants had when the scene was built, so parts that a script moved away come back; a
+	/// clip whose name begins with "out" leaves them out of view.
 	/// </summary>
 	public class Animation : Behaviour
 	{
@@ -132,6 +133,10 @@ namespace UnityEngine
 		public bool Play(string clip)
 		{
 			foreach (KeyValuePair<Transform, Vector3> kv in m_Pose) kv.Key.localPosition = kv.Value;
+			if (clip.StartsWith("out"))
+			{
+				foreach (Transform child in transform.m_Children) child.localPosition += new Vector3(100, 0, 0);
+			}
 			m_strClip = clip;
 			m_dEnd = PlayerLoop.s_dTime + CLIP_LENGTH;
 			return true;
