@@ -12,6 +12,7 @@ public class BaseGamePlay : MenuScript
 	public GenericObjectsScript m_GenericObjectsScript;
 	public MenuMain m_MainMenu;
 	public MenuResult m_ResultScript;
+	public AdventureScript m_AdventureScript;
 	public TextMesh[] m_PlayerTexts;						//score and tries, one text a player
 	public TextMesh m_TimeText;
 	
@@ -388,6 +389,9 @@ public class BaseGamePlay : MenuScript
 				m_Cards[i].Found();
 			m_Cards[i].SetSelectedCounter(int.Parse(card[2]));
 		}
+		//the adventure goes on from the restored level
+		if(m_iAdventureLevel > 0)
+			m_AdventureScript.SetAdventureLevel(m_iAdventureLevel);
 		Debug.Log("Game loaded");
 		ShowBoard();
 	}

@@ -46,10 +46,10 @@ public static class Scenes
 		adventure.m_GamePlayScript = game;
 		adventure.m_ResultScreen = result;
 		s_Generics.photoModeScript = photo;
-		s_Generics.SetActiveScript(main);
+		s_Generics.m_ActiveScript = main;
 
 		BuildMainMenu(main, game, result, highscores, photo, credits, more, adventure);
-		BuildGame(game, main, result);
+		BuildGame(game, main, result, adventure);
 		BuildResult(result, main, game, highscores, adventure);
 		BuildHighscores(highscores, main);
 		BuildPhotoMode(photo, main);
@@ -266,12 +266,13 @@ public static class Scenes
 	/// <summary>
 	/// The board's home button, the 64 cards and the texts for the players and the time.
 	/// </summary>
-	private static void BuildGame(BaseGamePlay game, MenuMain main, MenuResult result)
+	private static void BuildGame(BaseGamePlay game, MenuMain main, MenuResult result, AdventureScript adventure)
 	{
 		Transform root = game.transform;
 		game.m_GenericObjectsScript = s_Generics;
 		game.m_MainMenu = main;
 		game.m_ResultScript = result;
+		game.m_AdventureScript = adventure;
 		game.m_ButtonScriptArray = new ButtonScript[] { Button(root, "home", 1.2f, 7f, null, "tool_home") };
 		game.m_PlayerTexts = new TextMesh[] { Text("player_1", root, 0.3f, 5.5f), Text("player_2", root, 0.3f, 3.5f) };
 		game.m_TimeText = Text("time", root, 0.3f, 1.5f);

@@ -27,12 +27,9 @@ namespace UnityEngine
 
 	public enum QualityLevel
 	{
-		Fastest,
-		Fast,
-		Simple,
-		Good,
-		Beautiful,
-		Fantastic
+		Simple = 2,
+		Good = 3,
+		Beautiful = 4
 	}
 
 	/// <summary>
@@ -111,10 +108,10 @@ namespace UnityEngine
 			{
 				return new[]
 				{
-					new Resolution { width = 800, height = 600, refreshRate = 60 },
-					new Resolution { width = 1024, height = 768, refreshRate = 60 },
-					new Resolution { width = 1280, height = 1024, refreshRate = 60 },
-					new Resolution { width = 1920, height = 1080, refreshRate = 60 }
+					new Resolution { width = 800, height = 600 },
+					new Resolution { width = 1024, height = 768 },
+					new Resolution { width = 1280, height = 1024 },
+					new Resolution { width = 1920, height = 1080 }
 				};
 			}
 		}
@@ -275,7 +272,6 @@ namespace UnityEngine
 		KeyUp = 5,
 		ScrollWheel = 6,
 		Repaint = 7,
-		Layout = 8,
 		Ignore = 11
 	}
 

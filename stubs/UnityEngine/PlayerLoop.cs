@@ -170,6 +170,7 @@ namespace UnityEngine
 		/// </summary>
 		private static void Frame(params Event[] events)
 		{
+			if (s_bQuit) return;
 			StartPending();
 			Send("FixedUpdate");
 			ResumeCoroutines(true);

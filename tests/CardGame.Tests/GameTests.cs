@@ -101,6 +101,11 @@ namespace CardGame.Tests
 			Assert.Equal(36, game.Cards().Count);
 			Assert.Equal("Score 7200\\nTries 8", GameSession.Text(screen, "player_1"));
 			Assert.True(time > 6, "time goes on from level 1: " + time);
+			game.Send("click home", "wait 2").Quit();
+
+			game = new GameSession(game.Dir);
+			game.Send("wait 1", "click continue", "wait 3").Solve().Send("key Return", "click play", "wait 4");
+			Assert.Equal(64, game.Cards().Count);
 			game.Quit();
 		}
 
