@@ -173,15 +173,12 @@ public class BaseGamePlay : MenuScript
 		{
 			m_fTime += Time.deltaTime;
 			
-			//hover, while the mouse moves
-			if(Input.mousePosition != m_vOldMousePos)
+			//hover, every frame, so the tooltip stays while the pointer rests on a card
+			Vector3 vMousePos = CorrectMouseInput(Input.mousePosition);
+			for(int i = 0; i < m_iSizeX * m_iSizeY; i++)
 			{
-				Vector3 vMousePos = CorrectMouseInput(Input.mousePosition);
-				for(int i = 0; i < m_iSizeX * m_iSizeY; i++)
-				{
-					if(m_Cards[i].gameObject.active)
-						m_Cards[i].CheckForHover(vMousePos, m_iSelected);
-				}
+				if(m_Cards[i].gameObject.active)
+					m_Cards[i].CheckForHover(vMousePos, m_iSelected);
 			}
 			
 			//the move is done once the second card has turned

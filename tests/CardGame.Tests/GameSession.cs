@@ -20,10 +20,27 @@ namespace CardGame.Tests
 		private readonly StringBuilder m_Errors = new StringBuilder();
 		private readonly List<string> m_Output = new List<string>();
 
+		private static readonly HashSet<string> s_Dirs = new HashSet<string>();
+
+		static GameSession()
+		{
+			AppDomain.CurrentDomain.ProcessExit += delegate
+			{
+				lock (s_Dirs) foreach (string d in s_Dirs) Directory.Delete(d, true);
+			};
+		}
+
+		private static string NewDir()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			lock (s_Dirs) s_Dirs.Add(dir);
+			return dir;
+		}
+
 		public GameSession(string dir = null, params string[] components)
 		{
-			Dir = dir ?? Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(Dir);
+			Dir = dir ?? NewDir();
 			string root = AppContext.BaseDirectory;
 			while (!File.Exists(Path.Combine(root, "CardGame.sln"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
 			ProcessStartInfo info = new ProcessStartInfo("dotnet")
@@ -57,7 +74,7 @@ namespace CardGame.Tests
 		/// </summary>
 		public static string PrefsDir(params string[] lines)
 		{
-			string dir = Path.Combine(Path.GetTempPath(), "cardgame-" + Guid.NewGuid().ToString("N"));
+			string dir = NewDir();
 			Directory.CreateDirectory(Path.Combine(dir, "userdata"));
 			File.WriteAllText(Path.Combine(dir, "userdata", "PlayerPrefs.txt"), string.Join("\n", lines) + "\n");
 			return dir;

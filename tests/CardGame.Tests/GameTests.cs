@@ -22,7 +22,9 @@ namespace CardGame.Tests
 			Assert.Equal(2, screen.Count(l => l.StartsWith("image game/card_")));
 			Assert.Null(GameSession.Text(screen, "result_single_2"));
 
-			screen = game.Turn(pairs[7][0], pairs[7][1]).Send("wait 2").Screen();
+			Assert.Equal("Turn a card", game.Send("move " + pairs[7][0], "wait 0.2").Text("tooltip"));
+			Assert.Equal("Find its twin", game.Send("click " + pairs[7][0], "move " + pairs[7][1], "wait 0.5").Text("tooltip"));
+			screen = game.Send("click " + pairs[7][1], "wait 3").Screen();
 			Assert.Equal("Total", GameSession.Text(screen, "result_single_2"));
 			Assert.Null(GameSession.Text(screen, "player_1"));
 			Assert.DoesNotContain(screen, l => l.StartsWith("image game/card_"));
