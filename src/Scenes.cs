@@ -100,15 +100,28 @@ public static class Scenes
 	}
 
 	/// <summary>
-	/// A button 2 wide and 0.6 high: root, animated part, button mesh, icon and (with a loca tag)
-	/// its text.
+	/// The parts every button has: its root named after the ident, the animated part, a hit area 2
+	/// wide and 0.6 high.
+	/// </summary>
+	private static T ButtonRoot<T>(Transform parent, string ident, float x, float y) where T : ButtonScript
+	{
+		GameObject root = Make(ident, parent, x, y);
+		T button = root.AddComponent<T>();
+		button.m_Root = root.transform;
+		button.m_AnimationObject = Animated("anim", root.transform, 0, 0);
+		button.m_strIdent = ident;
+		button.m_fSizeX = 2f;
+		button.m_fSizeY = 0.6f;
+		button.m_GenericObjects = s_Generics;
+		return button;
+	}
+
+	/// <summary>
+	/// A button with its mesh, icon and (with a loca tag) its text.
 	/// </summary>
 	private static ButtonScript Button(Transform parent, string ident, float x, float y, string text, string toolTip)
 	{
-		GameObject root = Make(ident, parent, x, y);
-		ButtonScript button = root.AddComponent<ButtonScript>();
-		button.m_Root = root.transform;
-		button.m_AnimationObject = Animated("anim", root.transform, 0, 0);
+		ButtonScript button = ButtonRoot<ButtonScript>(parent, ident, x, y);
 		button.m_ButtonObject = Quad(ident + "_button", button.m_AnimationObject, 0, 0, null);
 		button.m_IconObject = Quad(ident + "_icon", button.m_AnimationObject, 0, 0, null);
 		if (text != null)
@@ -116,11 +129,7 @@ public static class Scenes
 			button.m_TextMesh = Text(ident + "_text", button.m_AnimationObject, 0, 0);
 			button.m_ButtonText = text;
 		}
-		button.m_strIdent = ident;
 		button.m_ToolTipIdent = toolTip;
-		button.m_fSizeX = 2f;
-		button.m_fSizeY = 0.6f;
-		button.m_GenericObjects = s_Generics;
 		return button;
 	}
 
@@ -130,10 +139,7 @@ public static class Scenes
 	/// </summary>
 	private static WischButtonScript Swipe(Transform parent, string ident, float x, float y, string[] texts, string[] toolTips)
 	{
-		GameObject root = Make(ident, parent, x, y);
-		WischButtonScript swipe = root.AddComponent<WischButtonScript>();
-		swipe.m_Root = root.transform;
-		swipe.m_AnimationObject = Animated("anim", root.transform, 0, 0);
+		WischButtonScript swipe = ButtonRoot<WischButtonScript>(parent, ident, x, y);
 		swipe.m_ButtonObjectArray = new Transform[5];
 		swipe.m_IconObjectArray = new Transform[5];
 		swipe.m_TextMeshArray = new TextMesh[5];
@@ -144,14 +150,9 @@ public static class Scenes
 			swipe.m_IconObjectArray[i] = Quad(ident + "_icon_" + i, swipe.m_AnimationObject, 0, slotY, null);
 			swipe.m_TextMeshArray[i] = Text(ident + "_" + i, swipe.m_AnimationObject, 0, slotY);
 		}
-		swipe.m_ButtonObject = swipe.m_ButtonObjectArray[2];
-		swipe.m_IconObject = swipe.m_IconObjectArray[2];
-		swipe.m_strIdent = ident;
 		swipe.m_strIdentArray = texts;
 		swipe.m_strTooltipIdentArray = toolTips;
-		swipe.m_fSizeX = 2f;
 		swipe.m_fSizeY = 0.45f;
-		swipe.m_GenericObjects = s_Generics;
 		return swipe;
 	}
 
