@@ -98,7 +98,8 @@ namespace UnityEngine
 				case "type":
 					foreach (char c in rest)
 					{
-						KeyCode code = char.IsLetter(c) ? KeyCode.A + (char.ToLowerInvariant(c) - 'a') : char.IsDigit(c) ? KeyCode.Alpha0 + (c - '0') : c == ' ' ? KeyCode.Space : KeyCode.None;
+						char l = char.ToLowerInvariant(c);
+						KeyCode code = l >= 'a' && l <= 'z' ? KeyCode.A + (l - 'a') : l >= '0' && l <= '9' ? KeyCode.Alpha0 + (l - '0') : l == ' ' ? KeyCode.Space : KeyCode.None;
 						Frame(new Event { type = EventType.KeyUp, keyCode = code, character = c });
 					}
 					break;
