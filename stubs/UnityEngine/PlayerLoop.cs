@@ -278,10 +278,17 @@ namespace UnityEngine
 			}
 			catch (TargetInvocationException e)
 			{
-				Exception inner = e.InnerException ?? e;
-				Debug.LogError(inner);
-				Console.Error.WriteLine("Exception in " + script.GetType().Name + "." + message + ": " + inner.GetType().Name + ": " + inner.Message.Replace('\n', ' '));
+				Report(script.GetType().Name + "." + message, e.InnerException ?? e);
 			}
+		}
+
+		/// <summary>
+		/// A script's exception goes to the log, and to standard error as one line.
+		/// </summary>
+		private static void Report(string where, Exception e)
+		{
+			Debug.LogError(e);
+			Console.Error.WriteLine("Exception in " + where + ": " + e.GetType().Name + ": " + e.Message.Replace('\n', ' '));
 		}
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -292,9 +299,9 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Runs the coroutine to its next yield; false when it has ended or failed.
+		/// Runs the coroutine to its next yield; it is dropped once it has ended or failed.
 		/// </summary>
-		private static bool Step(Coroutine c)
+		private static void Step(Coroutine c)
 		{
 			bool more;
 			try
@@ -303,17 +310,15 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Debug.LogError(e);
-				Console.Error.WriteLine("Exception in " + c.m_Owner.GetType().Name + " coroutine: " + e.GetType().Name + ": " + e.Message.Replace('\n', ' '));
+				Report(c.m_Owner.GetType().Name + " coroutine", e);
 				more = false;
 			}
 			s_Coroutines.Remove(c);
-			if (!more) return false;
+			if (!more) return;
 			WaitForSeconds wait = c.m_Routine.Current as WaitForSeconds;
 			c.m_dResumeAt = wait == null ? 0 : s_dTime + wait.m_fSeconds;
 			c.m_bAfterFixedUpdate = c.m_Routine.Current is WaitForFixedUpdate;
 			s_Coroutines.Add(c);
-			return true;
 		}
 
 		/// <summary>
