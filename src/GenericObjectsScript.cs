@@ -163,10 +163,10 @@ public class GenericObjectsScript : MonoBehaviour
             {
 				m_bFadingBackgroundTex = false;
 				backgroundFadingValue =0.0f;
-				// At the end of the fade both materials take the first background's _BlendTex as
-				// their new _MainTex, and _Blend is reset to 0 so the next fade starts clean.
+				// At the end of the fade each material takes its own _BlendTex as its new _MainTex,
+				// and _Blend is reset to 0 so the next fade starts clean.
 				m_Background.renderer.sharedMaterial.SetTexture("_MainTex",(Texture2D)m_Background.renderer.sharedMaterial.GetTexture("_BlendTex"));
-				 m_Background2.renderer.sharedMaterial.SetTexture("_MainTex",(Texture2D)m_Background.renderer.sharedMaterial.GetTexture("_BlendTex"));
+				 m_Background2.renderer.sharedMaterial.SetTexture("_MainTex",(Texture2D)m_Background2.renderer.sharedMaterial.GetTexture("_BlendTex"));
 				m_Background.renderer.sharedMaterial.SetFloat("_Blend",0.0f);
 				m_Background2.renderer.sharedMaterial.SetFloat("_Blend",0.0f);
 			}
@@ -584,7 +584,7 @@ public void FadeOut()
 					}
                     else
                     {
-						QualitySettings.currentLevel = QualityLevel.Beautiful;
+						QualitySettings.currentLevel = QualityLevel.Simple;
 					}
 						
 					if(SystemInfo.graphicsMemorySize == 256 && Application.platform == RuntimePlatform.OSXPlayer)

@@ -38,6 +38,8 @@ public class HeaderScript : MonoBehaviour {
 		m_Root = m_AnimationObject[0].transform;
 		
 		m_iArraySize = m_AnimationObject.Length;
+		// One offset a text, all zero until SetOffset stores one.
+		m_Offset = new Vector3[m_Text.Length];
 
 		// Animationsstatus	
 		m_bAnimating = false;
@@ -140,8 +142,6 @@ public class HeaderScript : MonoBehaviour {
 			Start();
 		}
 		
-		// m_Offset is never allocated in this class, so this check needs that array to exist
-		// beforehand.
 		if(index >= m_Offset.Length)
         {
 			Debug.LogError("index " + index + " is larger then Array");

@@ -199,13 +199,12 @@ public class Helper
     }
 
     /// <summary>
-    /// OpenWrite does not truncate, so if the existing file is longer than the new PNG, its
-    /// trailing bytes remain.
+    /// Create truncates, so no bytes of a longer earlier file remain.
     /// </summary>
     public void SaveTexture(Texture2D tex, string filename)
     {
         byte[] bytes = tex.EncodeToPNG();
-        System.IO.FileStream file = System.IO.File.OpenWrite(filename);
+        System.IO.FileStream file = System.IO.File.Create(filename);
         file.Write(bytes, 0, bytes.Length);
 
         bytes = null;

@@ -356,9 +356,9 @@ public class MenuHighscores : MenuScript{
 					if(m_ButtonScriptArray[i].CheckForClick(v3CorrectedMousePos)){
 						if(m_ButtonScriptArray[i] is WischButtonScript){
 							m_ButtonScriptArray[i].StartAnimation("up"+Helper.instance.GetDirectionPostFix());
-							// This uses the index saved on mouse down, which is -1 if a drag
-							// already handled the swipe.
-							ButtonClicked(m_ButtonScriptArray[m_WischButtonPressedIndex].m_strIdent);
+							// This uses the index saved on mouse down; a press that began on
+							// another button counts here.
+							ButtonClicked(m_ButtonScriptArray[m_WischButtonPressedIndex>=0?m_WischButtonPressedIndex:i].m_strIdent);
 						}
 						else{
 							m_ButtonScriptArray[i].StartAnimation("pressed"+Helper.instance.GetDirectionPostFix());

@@ -240,8 +240,8 @@ public class MenuMain : MenuScript
 							m_ButtonScriptArray[index].StartAnimation( "up" + Helper.instance.GetDirectionPostFix() );
 							// Uses the index stored on mouse down rather than the index found
 							// under the pointer, so the release triggers the button where the
-							// swipe began.
-							ButtonClicked( m_ButtonScriptArray[m_WischButtonPressedIndex].m_strIdent );
+							// swipe began; a press that began on another button counts here.
+							ButtonClicked( m_ButtonScriptArray[m_WischButtonPressedIndex >= 0 ? m_WischButtonPressedIndex : index].m_strIdent );
 						}
 						else
 						{

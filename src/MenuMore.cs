@@ -10,7 +10,7 @@ public class MenuMore : MenuScript {
         this.m_iGUIIndex = 0;
         this.SetActive(true);
         for (int i = 0; i < 6; ++i) {
-            this.m_ButtonScriptArray[6].MoveAway();
+            this.m_ButtonScriptArray[i].MoveAway();
         }
         this.m_bFadeIn = true;
     }

@@ -202,9 +202,9 @@ public class MenuScript : MonoBehaviour
 						if(m_ButtonScriptArray[i] is WischButtonScript)
 						{
 							m_ButtonScriptArray[i].StartAnimation("up" + Helper.instance.GetDirectionPostFix());
-							// This reports the button stored at press time, not button i, so it
-							// relies on m_WischButtonPressedIndex still being valid at release.
-							this.ButtonClicked(m_ButtonScriptArray[m_WischButtonPressedIndex].m_strIdent);
+							// This reports the button stored at press time; a press that began on
+							// another button reports button i.
+							this.ButtonClicked(m_ButtonScriptArray[m_WischButtonPressedIndex >= 0 ? m_WischButtonPressedIndex : i].m_strIdent);
 						}
 						else
 						{

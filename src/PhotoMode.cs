@@ -225,8 +225,7 @@ public class PhotoMode : MenuScript
 	{
 		m_ButtonScriptArray[0].StartAnimation("out_h");
 		m_ButtonScriptArray[2].StartAnimation("out_h");
-		// This waits on buttons 0 and 1, while the animations above were started on 0 and 2.
-		while(m_ButtonScriptArray[0].IsAnimating() || m_ButtonScriptArray[1].IsAnimating())
+		while(m_ButtonScriptArray[0].IsAnimating() || m_ButtonScriptArray[2].IsAnimating())
 		{
 			yield return new WaitForFixedUpdate();
 		}
@@ -280,9 +279,9 @@ public class PhotoMode : MenuScript
 			int iRandomPhoto = UnityEngine.Random.Range(0, m_MyPhotoFiles.Count);
 			Debug.Log(m_MyPhotoFiles[iRandomPhoto].Name);
 			
-			// The WWW is read without yielding, so the texture may not have finished loading on
-			// local files.
+			// The texture is read once the WWW has finished loading.
 			TextureWWW = new WWW("file://" + m_MyPhotoFiles[iRandomPhoto].FullName);
+			yield return TextureWWW;
 			m_PreviewTex = TextureWWW.texture;
 			
 			// An 8x8 texture comes back when the file could not be decoded, so such files are
@@ -833,9 +832,9 @@ public class PhotoMode : MenuScript
 			m_CustomTex.SetPixels(x * 160,1024 - (y + 1) * 160,160,160,pixels,0);
 			Debug.Log("Done");
 			
-			// Unlike CreateCustomTex2, this destroys the texture; callers must assign
-			// m_ScaledAndCroppedTex again before its next use here.
-			Destroy(m_ScaledAndCroppedTex);
+			// Shrinking to 1x1 rather than destroying keeps the object usable, and the next call
+			// sees width<=1 and falls back to the original tile.
+			m_ScaledAndCroppedTex.Resize(1, 1);
 		}
 
 		m_CustomTex.Apply();
@@ -902,7 +901,8 @@ public class PhotoMode : MenuScript
 			{
 				m_bLoadDirectories = true;
 			}
-			locationDir = locationDir.Parent;
+			// A root has no parent and stays where it is.
+			locationDir = locationDir.Parent ?? locationDir;
 			location = locationDir.FullName;
 		}
 
@@ -1167,11 +1167,10 @@ public class PhotoMode : MenuScript
 		
 		for(int i=0;i<targetHeight;++i)
 		{
-			// Destination row is targetHeight-i, so i=0 writes row 160, outside a 160-high
-			// texture, and row 0 is never written; source rows are read top-down from
-			// txSource.height-yOffset.
+			// Rows are written and read top-down: i=0 is the top row of both, the source one
+			// yOffset rows lower.
 			for(int j=0;j<targetWidth;++j)
-				CroppedTex.SetPixel(j, targetHeight-i, txSource.GetPixel(j + xOffset, txSource.height - (i + yOffset)));		
+				CroppedTex.SetPixel(j, targetHeight-1-i, txSource.GetPixel(j + xOffset, txSource.height-1 - (i + yOffset)));		
 		}
 		
 		CroppedTex.Apply();
@@ -1243,13 +1242,14 @@ public class PhotoMode : MenuScript
 
 	public bool checkForExtension(FileInfo fInfo)
 	{
-		// Unlike RefreshPictures this is case-sensitive and rejects ".jpeg", so ".JPG" files are
-		// hidden in the browser.
-		switch(fInfo.Extension)
+		// The same extensions as RefreshPictures, in any case.
+		switch(fInfo.Extension.ToLower())
 		{
 		case ".png": 
 			return true;
 		case ".jpg": 
+			return true;
+		case ".jpeg": 
 			return true;
 		default:
 			return false;

@@ -223,24 +223,30 @@ namespace UnityEngine
 	public class WWW
 	{
 		private readonly byte[] m_Bytes;
+		private readonly long m_lFrame;
 
 		public WWW(string url)
 		{
 			string path = url.StartsWith("file://") ? url.Substring(7) : url;
 			m_Bytes = File.Exists(path) ? File.ReadAllBytes(path) : new byte[0];
+			m_lFrame = PlayerLoop.s_lFrame;
 		}
 
-		public bool isDone { get { return true; } }
+		/// <summary>
+		/// A load finishes in the frame after the one that started it.
+		/// </summary>
+		public bool isDone { get { return PlayerLoop.s_lFrame > m_lFrame; } }
 
 		/// <summary>
-		/// A new texture on every read; the engine's 8x8 texture when the bytes are no image.
+		/// A new texture on every read; the engine's 8x8 texture while loading or when the bytes
+		/// are no image.
 		/// </summary>
 		public Texture2D texture
 		{
 			get
 			{
 				Texture2D tex = new Texture2D(8, 8);
-				if (!tex.LoadImage(m_Bytes)) tex.Resize(8, 8);
+				if (!isDone || !tex.LoadImage(m_Bytes)) tex.Resize(8, 8);
 				return tex;
 			}
 		}

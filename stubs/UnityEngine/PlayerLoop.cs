@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static bool s_bQuit;
 		internal static string s_strNextScene;
 
-		private static long s_lFrame;
+		internal static long s_lFrame;
 		private static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		private static readonly List<GameObject> s_Objects = new List<GameObject>();
 		private static readonly List<MonoBehaviour> s_Scripts = new List<MonoBehaviour>();
@@ -89,11 +89,10 @@ namespace UnityEngine
 					Vector3 from = Point(words, 1);
 					Vector3 way = words[2] == "up" ? new Vector3(0, 20, 0) : words[2] == "down" ? new Vector3(0, -20, 0)
 						: words[2] == "left" ? new Vector3(-20, 0, 0) : words[2] == "right" ? new Vector3(20, 0, 0) : throw new ArgumentException("no direction " + words[2]);
-					MoveTo(from);
-					Frame(MouseEvent(EventType.MouseDown));
-					Input.mousePosition = from + way;
-					Frame(MouseEvent(EventType.MouseDrag));
-					Frame(MouseEvent(EventType.MouseUp));
+					Drag(from, from + way);
+					break;
+				case "drag":
+					Drag(Point(words, 1), Point(words, 2));
 					break;
 				case "type":
 					foreach (char c in rest)
@@ -157,6 +156,18 @@ namespace UnityEngine
 		{
 			Input.mousePosition = p;
 			Frame(MouseEvent(EventType.MouseMove));
+		}
+
+		/// <summary>
+		/// Mouse-down at one point, a drag to the other and the mouse-up there.
+		/// </summary>
+		private static void Drag(Vector3 from, Vector3 to)
+		{
+			MoveTo(from);
+			Frame(MouseEvent(EventType.MouseDown));
+			Input.mousePosition = to;
+			Frame(MouseEvent(EventType.MouseDrag));
+			Frame(MouseEvent(EventType.MouseUp));
 		}
 
 		private static Event MouseEvent(EventType type)
@@ -317,7 +328,8 @@ namespace UnityEngine
 			if (!more) return;
 			WaitForSeconds wait = c.m_Routine.Current as WaitForSeconds;
 			c.m_dResumeAt = wait == null ? 0 : s_dTime + wait.m_fSeconds;
-			c.m_bAfterFixedUpdate = c.m_Routine.Current is WaitForFixedUpdate;
+			// A yielded WWW is done in the next frame.
+			c.m_bAfterFixedUpdate = c.m_Routine.Current is WaitForFixedUpdate || c.m_Routine.Current is WWW;
 			s_Coroutines.Add(c);
 		}
 

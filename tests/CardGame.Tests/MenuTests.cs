@@ -53,9 +53,13 @@ namespace CardGame.Tests
 			screen = game.Send("swipe sound up", "wait 1").Screen();
 			Assert.Contains("audio music: playing volume 1.00 played 2 last music_loop", screen);
 			Assert.Contains(screen, l => l.StartsWith("audio effects: stopped volume 0.00"));
+
+			// A press that begins on another button and ends on a swipe turns the swipe.
+			Assert.Equal("Medium", game.Send("drag newgame difficulty", "wait 1").Text("difficulty_2"));
 			game.Quit();
 			Assert.Contains("int gamemode=2\n", game.Prefs);
 			Assert.Contains("int sound=2\n", game.Prefs);
+			Assert.Contains("int difficulty=1\n", game.Prefs);
 		}
 
 		[Fact]
@@ -81,6 +85,7 @@ namespace CardGame.Tests
 			GameSession game = new GameSession();
 			List<string> screen = game.Send("wait 1", "click edition_3", "wait 2").Screen();
 			Assert.Contains("image generics/background biz_gui_elements_hrz 16x16", screen);
+			Assert.Contains("image generics/background2 biz_gui_elements_vrt 16x16", screen);
 
 			screen = game.Send("click edition_2", "wait 2", "click newgame", "wait 3").Screen();
 			Assert.Contains("image generics/background kids_gui_elements_hrz 16x16", screen);

@@ -70,6 +70,10 @@ namespace CardGame.Tests
 			Assert.Equal("Zed", GameSession.Text(screen, "names"));
 			Assert.Equal("Medium", GameSession.Text(screen, "difficulty_2"));
 
+			screen = game.Send("drag home difficulty", "wait 2").Screen();
+			Assert.Equal("Hard", GameSession.Text(screen, "difficulty_2"));
+			Assert.StartsWith("Betty\\nPeter", GameSession.Text(screen, "names"));
+
 			Assert.Equal("New game", game.Send("click home", "wait 2").Text("newgame_text"));
 			game.Quit();
 		}
