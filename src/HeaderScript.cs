@@ -279,16 +279,16 @@ public class HeaderScript : MonoBehaviour {
 public class LocaObject
 {
 	private string m_strTag;
-	private string m_strIdent;
-	public LocaObject(string tag, string ident)
+	private string m_strText;
+	public LocaObject(string tag, string text)
 	{
 		m_strTag = tag;
-		m_strIdent = ident;
+		m_strText = text;
 	}
 	
-	public string Ident{
+	public string Text{
 		get{
-			return m_strIdent;
+			return m_strText;
 		}
 	}
 	public string Tag

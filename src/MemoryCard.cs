@@ -16,7 +16,7 @@ public class MemoryCard : MonoBehaviour
     private bool m_bFound;
     private int m_iSelectedCounter;
     private int m_iSelectedCounter2;
-    private float m_iFadeInDelayTimer;
+    private float m_fFadeInDelayTimer;
     private string m_strAnimationStr;
     private int m_TexIndex;
     private float m_fCardSize;
@@ -71,17 +71,17 @@ public class MemoryCard : MonoBehaviour
     {
         if (m_bAnimating)
         {
-            if (m_iFadeInDelayTimer > 0)
+            if (m_fFadeInDelayTimer > 0)
             {
-                m_iFadeInDelayTimer -= Time.deltaTime;
-                if (m_iFadeInDelayTimer <= 0f)
+                m_fFadeInDelayTimer -= Time.deltaTime;
+                if (m_fFadeInDelayTimer <= 0f)
                 {
                     m_AnimationObject.animation.Play(m_strAnimationStr);
 
                     if (m_strAnimationStr == "finalin")
                     {
                         m_strAnimationStr = "finalout";
-                        m_iFadeInDelayTimer = 2f;
+                        m_fFadeInDelayTimer = 2f;
                     }
                 }
                 return;
@@ -273,8 +273,8 @@ public class MemoryCard : MonoBehaviour
     /// </summary>
     public void StartAnimation(string str)
     {
-        if (m_iFadeInDelayTimer <= 0)
-            m_iFadeInDelayTimer = 0.001f;
+        if (m_fFadeInDelayTimer <= 0)
+            m_fFadeInDelayTimer = 0.001f;
 
         m_strAnimationStr = str;
         m_bAnimating = true;
@@ -287,7 +287,7 @@ public class MemoryCard : MonoBehaviour
     /// </summary>
     public void StartAnimationInstant(string str)
     {
-        m_iFadeInDelayTimer = -1f;
+        m_fFadeInDelayTimer = -1f;
         m_strAnimationStr = str;
         m_bAnimating = true;
         m_AnimationObject.animation.Rewind(str);
@@ -296,7 +296,7 @@ public class MemoryCard : MonoBehaviour
 
     public void SetAnimationDelay(float delay)
     {
-        m_iFadeInDelayTimer = delay;
+        m_fFadeInDelayTimer = delay;
     }
 
     /// <summary>

@@ -76,7 +76,7 @@ public class MenuHighscores : MenuScript{
 
 	public ButtonScript[] m_HandleScripts;
 	private bool m_bHandlePressed;
-	private Vector3 m_bDragStartPos;
+	private Vector3 m_vDragStartPos;
 	private float m_fDragStartTime;
 	private float m_fDragForce;
 	private bool m_bDragForceActive;
@@ -210,9 +210,9 @@ public class MenuHighscores : MenuScript{
 	public override void Update(){
 
 		//handle device input using this function
-		if(m_iCurrentScreenWidth!=Screen.width || m_iCurretnScreenHeight!=Screen.height){
+		if(m_iCurrentScreenWidth!=Screen.width || m_iCurrentScreenHeight!=Screen.height){
 			m_iCurrentScreenWidth=Screen.width;
-			m_iCurretnScreenHeight=Screen.height;
+			m_iCurrentScreenHeight=Screen.height;
 			InitAspectCorrection();
 		}
 		
@@ -966,7 +966,7 @@ public class MenuHighscores : MenuScript{
 	//little class holding name and score of one highscore entry
 	public class ScoreObject{
 		private int m_iScore;
-		private string m_iName;
+		private string m_strName;
 		
 		public ScoreObject(){			
 		}
@@ -977,8 +977,8 @@ public class MenuHighscores : MenuScript{
 		}
 		
 		public string Name{
-			get{ return m_iName;}
-			set{ m_iName=value;}
+			get{ return m_strName;}
+			set{ m_strName=value;}
 		}		
 	}
 	

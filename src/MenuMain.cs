@@ -372,10 +372,10 @@ public class MenuMain : MenuScript
 	public override void Update()
 	{
 			//if aspect ratio changed -> do aspect correction
-		if( m_iCurrentScreenWidth != Screen.width || m_iCurretnScreenHeight != Screen.height )
+		if( m_iCurrentScreenWidth != Screen.width || m_iCurrentScreenHeight != Screen.height )
 		{
 			m_iCurrentScreenWidth 		= Screen.width;
-			m_iCurretnScreenHeight 		= Screen.height;
+			m_iCurrentScreenHeight 		= Screen.height;
 			// Mouse positions are corrected through the aspect correction, so it has to be redone
 			// before any hit tests when the window size changes.
 			InitAspectCorrection();

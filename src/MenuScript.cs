@@ -37,7 +37,7 @@ public class MenuScript : MonoBehaviour
 	protected int m_iButtonIndex = -1;													//Index of the current pressed animation
 	
 	protected int m_iCurrentScreenWidth;												//for fullscreen - switching, so that we know we need to reinit the aspect correction
-	protected int m_iCurretnScreenHeight;
+	protected int m_iCurrentScreenHeight;
 	
 	//for the support of playing game fullscreen or maximized with different viewports
 	protected float m_fXAspectChange;
@@ -61,10 +61,10 @@ public class MenuScript : MonoBehaviour
 		
 		// Resizing or switching fullscreen changes Screen size. The aspect correction is rebuilt
 		// whenever either dimension differs from the last one seen.
-		if( (m_iCurrentScreenWidth != Screen.width) || (m_iCurretnScreenHeight != Screen.height) )
+		if( (m_iCurrentScreenWidth != Screen.width) || (m_iCurrentScreenHeight != Screen.height) )
 		{
 			m_iCurrentScreenWidth = Screen.width;
-			m_iCurretnScreenHeight = Screen.height;
+			m_iCurrentScreenHeight = Screen.height;
 			InitAspectCorrection();
 		}
 		
@@ -352,13 +352,13 @@ public class MenuScript : MonoBehaviour
 		float width = Screen.width;
 		float height = Screen.height;
 		
-		float iNewWidth = height * m_fBaseAspect;
-		float fWidthDifference = width - iNewWidth;
+		float fNewWidth = height * m_fBaseAspect;
+		float fWidthDifference = width - fNewWidth;
 		
 		
 		// Sizes map the 4:3 area to the 1024x768 layout. At 1920x1080 the 4:3 width is 1440, so x
 		// scales by 1024/1440 and y by 768/1080.
-		m_ScreenResolutionModifier = new Vector2(1024 / iNewWidth, 768 / height);
+		m_ScreenResolutionModifier = new Vector2(1024 / fNewWidth, 768 / height);
 		// Half the extra width lies on each side of the 4:3 area. At 1920x1080 this is 240, so a
 		// mouse x of 240 maps to layout x 0.
 		m_fXAspectChange = fWidthDifference / 2.0f;

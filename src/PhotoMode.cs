@@ -513,10 +513,10 @@ public class PhotoMode : MenuScript
 	public override void Update()
 	{
 
-		if(m_iCurrentScreenWidth != Screen.width || m_iCurretnScreenHeight != Screen.height)
+		if(m_iCurrentScreenWidth != Screen.width || m_iCurrentScreenHeight != Screen.height)
 		{
 			m_iCurrentScreenWidth = Screen.width;
-			m_iCurretnScreenHeight = Screen.height;
+			m_iCurrentScreenHeight = Screen.height;
 			
 			InitAspectCorrection();
 		}

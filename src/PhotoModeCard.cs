@@ -26,7 +26,7 @@ public class PhotoModeCard : MonoBehaviour
 	private Vector2[] m_ButtonTexOrigUV;
 	private Vector2[] m_ButtonTexUV;
 	
-	private float m_iFadeInDelayTimer = 0;
+	private float m_fFadeInDelayTimer = 0;
 	
 	private string m_strAnimationStr;
 	
@@ -72,12 +72,12 @@ public class PhotoModeCard : MonoBehaviour
 	
 			// While the delay runs down nothing else happens; the animation only starts on the
 			// frame the timer crosses zero.
-			if(m_iFadeInDelayTimer > 0)
+			if(m_fFadeInDelayTimer > 0)
 			{
 				
-				m_iFadeInDelayTimer -= Time.deltaTime;
+				m_fFadeInDelayTimer -= Time.deltaTime;
 				
-				if(m_iFadeInDelayTimer <= 0)
+				if(m_fFadeInDelayTimer <= 0)
 				{
 				
 					m_AnimationObject.animation.Play(m_strAnimationStr);
@@ -223,9 +223,9 @@ public class PhotoModeCard : MonoBehaviour
 		
 		// A tiny delay keeps Play on the next Update; an already pending longer delay from
 		// SetAnimationDelay is kept.
-		if(m_iFadeInDelayTimer <= 0)
+		if(m_fFadeInDelayTimer <= 0)
 		{
-			m_iFadeInDelayTimer = 0.001f;
+			m_fFadeInDelayTimer = 0.001f;
 		}
 		
 		m_strAnimationStr = str;
@@ -239,7 +239,7 @@ public class PhotoModeCard : MonoBehaviour
 	{
 		
 		// A negative timer skips the delay branch in Update, so only the isPlaying check runs.
-		m_iFadeInDelayTimer = -1;
+		m_fFadeInDelayTimer = -1;
 
 		
 		m_strAnimationStr = str;
@@ -253,7 +253,7 @@ public class PhotoModeCard : MonoBehaviour
 	public void SetAnimationDelay(float delay)
 	{
 		
-		m_iFadeInDelayTimer = delay;
+		m_fFadeInDelayTimer = delay;
 		
 	}
 	
