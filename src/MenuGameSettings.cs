@@ -75,18 +75,18 @@ public class MenuGameSettings : MenuScript
 			// passes 2 as the third argument, other modes pass 1.
 			int tilesX = 4;
 			int tilesY = 4;
-			int num = 1;
+			int players = 1;
 			if (this.m_iMode == 1)
 			{
-				num = 2;
+				players = 2;
 			}
 			if (this.m_iDifficulty == 1)
 			{
-				tilesX = (tilesY = 6);
+				tilesX = tilesY = 6;
 			}
 			else if (this.m_iDifficulty == 2)
 			{
-				tilesX = (tilesY = 8);
+				tilesX = tilesY = 8;
 			}
 			// Mode 2 (adventure) ignores the board size and player count worked out above.
 			if (this.m_iMode == 2)
@@ -95,7 +95,7 @@ public class MenuGameSettings : MenuScript
 			}
 			else
 			{
-				this.m_GamePlayScript.InitializeGame(tilesX, tilesY, num);
+				this.m_GamePlayScript.InitializeGame(tilesX, tilesY, players);
 				this.m_GamePlayScript.StartFadeIn();
 			}
 		}
@@ -211,10 +211,10 @@ public class MenuGameSettings : MenuScript
 		this.m_bFadeOut = true;
 		this.m_bAnimating = true;
 		// Forward arrows slide content out to the left, everything else to the right.
-		string text = "outRight";
+		string animation = "outRight";
 		if (this.m_strFadeAction.EndsWith("fwd"))
 		{
-			text = "outLeft";
+			animation = "outLeft";
 		}
 		// An empty action means the screen has not been used yet; it fades out fully, like "back"
 		// and "button_play".
@@ -227,11 +227,11 @@ public class MenuGameSettings : MenuScript
 			}
 			for (int i = 0; i < this.m_ButtonScriptArray.Length; i++)
 			{
-				this.m_ButtonScriptArray[i].StartAnimation(text);
+				this.m_ButtonScriptArray[i].StartAnimation(animation);
 			}
 			for (int j = 0; j < this.m_AdditionalAnimationArray.Length; j++)
 			{
-				this.m_AdditionalAnimationArray[j].StartAnimation(text);
+				this.m_AdditionalAnimationArray[j].StartAnimation(animation);
 			}
 			if (this.m_strFadeAction == "back")
 			{
@@ -332,13 +332,13 @@ public class MenuGameSettings : MenuScript
 		{
 			this.m_bAnimating = true;
 			this.m_bFadeIn = false;
-			string text = "inRight";
+			string animation = "inRight";
 			// Forward arrows, first show and "back" slide in from the left; the rest slide in from
 			// the right.
 			if (this.m_strFadeAction.EndsWith("fwd") || this.m_strFadeAction == string.Empty || this.m_strFadeAction == "back")
 			{
 				Debug.Log("set left anim in ");
-				text = "inLeft";
+				animation = "inLeft";
 			}
 			this.m_Root.position = new Vector3(0f, 0f, 0f);
 			for (int i = 0; i < this.m_ButtonScriptArray.Length; i++)
@@ -346,12 +346,12 @@ public class MenuGameSettings : MenuScript
 				// During an arrow change button 0 is not animated in again; all other buttons are.
 				if (i != 0 || (!this.m_strFadeAction.EndsWith("_back") && !this.m_strFadeAction.EndsWith("fwd")))
 				{
-					this.m_ButtonScriptArray[i].StartAnimation(text);
+					this.m_ButtonScriptArray[i].StartAnimation(animation);
 				}
 			}
 			for (int j = 0; j < this.m_AdditionalAnimationArray.Length; j++)
 			{
-				this.m_AdditionalAnimationArray[j].StartAnimation(text);
+				this.m_AdditionalAnimationArray[j].StartAnimation(animation);
 			}
 		}
 	}

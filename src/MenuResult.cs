@@ -113,19 +113,19 @@ public class MenuResult:MenuScript
 	{
 		// Highscore view settings: adventure shows category 2 with sub-index 0, otherwise
 		// sub-index is difficulty-1.
-		int i_dummy=0;
-		int i_dummy2=m_GameScript.GetDifficulty()-1;
+		int i_Mode=0;
+		int i_Difficulty=m_GameScript.GetDifficulty()-1;
 		switch(m_iNextScene)
 		{
 			case 1:	//to highscore
 				if(m_GameScript.GetAdventureLevel()>0)
 				{
-					i_dummy=2;	
-					i_dummy2=0;
+					i_Mode=2;	
+					i_Difficulty=0;
 				}
 				m_HighscoreScript.SetActive(true);
 				m_GenericObjectsScript.SetActiveScript(m_HighscoreScript);
-				m_HighscoreScript.SetSettings(i_dummy,i_dummy2,true);
+				m_HighscoreScript.SetSettings(i_Mode,i_Difficulty,true);
 				m_HighscoreScript.StartFadeIn();
 				break;
 			case 2:	//new level
@@ -153,11 +153,11 @@ public class MenuResult:MenuScript
 				Debug.Log("Default case somthing was wrong");
 				if(m_GameScript.GetAdventureLevel()>0)
 				{
-					i_dummy=2;	
-					i_dummy2=0;
+					i_Mode=2;	
+					i_Difficulty=0;
 				}
 				m_GenericObjectsScript.SetActiveScript(m_HighscoreScript);
-				m_HighscoreScript.SetSettings(i_dummy,i_dummy2,true);
+				m_HighscoreScript.SetSettings(i_Mode,i_Difficulty,true);
 				m_HighscoreScript.StartFadeIn(true);
 				break;
 		}

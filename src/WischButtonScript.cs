@@ -229,7 +229,7 @@ public class WischButtonScript : ButtonScript
 		
 	}
 	
-	void SetSymbolTexture(int card, int index)
+	void SetSymbolTexture(int slot, int index)
 	{
 	
 	// Start is called again here if UV buffers are still missing, e.g. when this runs before Unity
@@ -249,9 +249,9 @@ public class WischButtonScript : ButtonScript
 		m_ButtonTexUV[2] = new Vector2(m_fTextureOffset * u, 1f - m_fTextureOffset * v) + m_ButtonTexOrigUV[2];
 		m_ButtonTexUV[3] = new Vector2(m_fTextureOffset * u, 1f - m_fTextureOffset * v) + m_ButtonTexOrigUV[3];
 				
-		((MeshFilter)m_IconObjectArray[card].GetComponent(typeof(MeshFilter))).mesh.uv = m_ButtonTexUV;
+		((MeshFilter)m_IconObjectArray[slot].GetComponent(typeof(MeshFilter))).mesh.uv = m_ButtonTexUV;
 		
-		if(m_AdditionalIconArray.Length > card)
+		if(m_AdditionalIconArray.Length > slot)
 		{
 			
 			m_ButtonTexUV[0] = new Vector2(m_fTextureOffset * u, 1f - m_fTextureOffset * v) + m_AdditionalIconArrayUV[0];
@@ -259,7 +259,7 @@ public class WischButtonScript : ButtonScript
 			m_ButtonTexUV[2] = new Vector2(m_fTextureOffset * u, 1f - m_fTextureOffset * v) + m_AdditionalIconArrayUV[2];
 			m_ButtonTexUV[3] = new Vector2(m_fTextureOffset * u, 1f - m_fTextureOffset * v) + m_AdditionalIconArrayUV[3];
 					
-			((MeshFilter)m_AdditionalIconArray[card].GetComponent(typeof(MeshFilter))).mesh.uv = m_ButtonTexUV;			
+			((MeshFilter)m_AdditionalIconArray[slot].GetComponent(typeof(MeshFilter))).mesh.uv = m_ButtonTexUV;			
 			
 		}
 		
