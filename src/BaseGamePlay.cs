@@ -304,7 +304,7 @@ public class BaseGamePlay : MenuScript
 		if(strIdent == "home")
 		{
 			SaveGame();
-			m_iNextScene = 0;
+			m_iNextScene = (int)MainLoop.eState.MENU_MAIN;
 			StartFadeOut();
 		}
 	}
@@ -315,7 +315,7 @@ public class BaseGamePlay : MenuScript
 		switch(m_iNextScene)
 		{
 			//back to the main menu
-			case 0:
+			case (int)MainLoop.eState.MENU_MAIN:
 				m_GenericObjectsScript.SetActiveScript(m_MainMenu);
 				m_MainMenu.StartFadeIn();
 			break;

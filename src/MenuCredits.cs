@@ -13,31 +13,24 @@ public class MenuCredits : MenuScript
 
 	public TextMesh m_LegalLine;
 
-	public MenuCredits()
-	{
-	}
-
 	public override void Start()
 	{
 		base.Start();
 		// Expects a "build" text resource whose first three lines are the version parts; fewer
-		// than three lines makes array[i] throw.
-		TextAsset textAsset = Resources.Load("build") as TextAsset;
-		if (textAsset == null)
+		// than three lines makes buildNumber[i] throw.
+		TextAsset build = Resources.Load("build") as TextAsset;
+		if (build == null)
 		{
 			Debug.LogError("could not load Text Asset");
 			return;
 		}
-		string[] array = textAsset.text.Split(new char[]
-		{
-			'\n'
-		});
+		string[] buildNumber = build.text.Split('\n');
 		// Joins the three lines as "v" + a + "." + b + "." + c, e.g. lines "1", "4", "2" give
 		// "v1.4.2".
 		this.m_TextVersionNumber.text = "v";
 		for (int i = 0; i < 3; i++)
 		{
-			this.m_TextVersionNumber.text += array[i];
+			this.m_TextVersionNumber.text += buildNumber[i];
 			if (i < 2)
 			{
 				this.m_TextVersionNumber.text += ".";
@@ -69,7 +62,7 @@ public class MenuCredits : MenuScript
 	{
 		if (strIdent == "home")
 		{
-			this.m_iNextScene = 0;
+			this.m_iNextScene = (int)MainLoop.eState.MENU_MAIN;
 			this.StartFadeOut();
 		}
 	}

@@ -152,9 +152,8 @@ public class MenuHighscores : MenuScript{
 	}
 	
 	public override void FadeOutDone(){
-		// Only m_iNextScene 0, the main menu, is handled; any other value leaves this menu where
-		// it is.
-		if(m_iNextScene==0){
+		// Only MENU_MAIN is handled; any other value leaves this menu where it is.
+		if(m_iNextScene==(int)MainLoop.eState.MENU_MAIN){
 			
 			//fix for difficulty
 			m_bDifficultyOut=false;									
@@ -178,7 +177,7 @@ public class MenuHighscores : MenuScript{
 		
 		//the different actions are predefined here and must not be changed locally
 		if(strIdent=="home"){
-			m_iNextScene=0;
+			m_iNextScene=(int)MainLoop.eState.MENU_MAIN;
 			StartFadeOut();
 		}
 		else if(strIdent=="difficulty" || strIdent=="gamemode"){

@@ -253,7 +253,7 @@ public class MenuMain : MenuScript
 						}
 						m_iButtonIndex = index;
 						Debug.Log( "try to play sound" );
-						Helper.instance.PlaySound( 0 );
+						Helper.instance.PlaySound( (int)MainLoop.eSound.CLICK );
 						// Blocking input after a click stops further clicks until the next fade in
 						// clears the block.
 						m_bBlockInput = true;
@@ -718,24 +718,24 @@ public class MenuMain : MenuScript
 
 				
 					//which game mode?
-				int iSurface = 1;
+				int iPlayers = 1;
 				if( iMode == 2 )
 				{
-					iSurface = 2;
+					iPlayers = 2;
 				}
 				
 					//second in list is difficulty, which means the game surface we vant to get
-				int iGameMode = ((WischButtonScript)m_ButtonScriptArray[5]).GetIndex();
+				int iDifficulty = ((WischButtonScript)m_ButtonScriptArray[5]).GetIndex();
 				// Difficulty 0 gives a 4x4 board of 16 cards, 1 gives 6x6 with 36 and 2 gives 8x8
 				// with 64; any other index falls back to 4x4.
 				int iWidth = 4;
 				int iHeight = 4;			
-				if( iGameMode == 1 )
+				if( iDifficulty == 1 )
 				{
 					iWidth = 6;
 					iHeight = 6;
 				}
-				else if( iGameMode == 2 )
+				else if( iDifficulty == 2 )
 				{
 					iWidth = 8;
 					iHeight = 8;
@@ -772,8 +772,8 @@ public class MenuMain : MenuScript
 				}
 				else
 				{
-					Debug.Log(iSurface + "players");
-					m_GamePlayScript.InitializeGame( iWidth, iHeight, iSurface );
+					Debug.Log(iPlayers + "players");
+					m_GamePlayScript.InitializeGame( iWidth, iHeight, iPlayers );
 				}
 				
 				m_GenericObjectsScript.SetActiveScript( m_GamePlayScript );
@@ -799,7 +799,7 @@ public class MenuMain : MenuScript
 			case 4:
 				m_HighscoreScript.SetActive( true );
 				SetActive( false );
-				m_HighscoreScript.SetNextScene( 0 );
+				m_HighscoreScript.SetNextScene( (int)MainLoop.eState.MENU_MAIN );
 				m_GenericObjectsScript.SetActiveScript( m_HighscoreScript );
 				m_HighscoreScript.StartFadeIn();
 			break;

@@ -1,10 +1,10 @@
+using UnityEngine;
+
 public class MenuMore : MenuScript {
     public HeaderScript[] m_Boxes;
     public MenuMain m_MainMenu;
     public GenericObjectsScript m_GenericObjectsScript;
     private int m_iGUIIndex;
-    public MenuMore() {
-    }
     public override void StartFadeIn() {
         // Reset to 0 so each fade-in picks the even-indexed button set.
         this.m_iGUIIndex = 0;
@@ -23,7 +23,7 @@ public class MenuMore : MenuScript {
         }
         this.m_bAnimating = true;
         this.m_bFadeIn = false;
-        this.m_Root.position = new UnityEngine.Vector3(0, 0, 0);
+        this.m_Root.position = new Vector3(0, 0, 0);
         for (int i = 0; i < this.m_ButtonScriptArray.Length; ++i) {
             // Only buttons whose index parity matches m_iGUIIndex animate, plus index 6 in every
             // case; with m_iGUIIndex 0 that is 0, 2, 4 and 6.
@@ -34,23 +34,21 @@ public class MenuMore : MenuScript {
     }
     
     public override void ButtonClicked(string strIdent) {
-        UnityEngine.Debug.Log("button " + strIdent + " clicked");
+        Debug.Log("button " + strIdent + " clicked");
+        // Any identifier other than these four is ignored.
         if (strIdent == "home") {
-            // Scene 0 makes FadeOutDone switch to the main menu. Scene 1 does nothing there.
-            this.m_iNextScene = 0;
+            // MENU_MAIN makes FadeOutDone switch to the main menu. Scene 1 does nothing there.
+            this.m_iNextScene = (int)MainLoop.eState.MENU_MAIN;
             this.StartFadeOut();
         }
         else if (strIdent == "box1") {
-            UnityEngine.Application.OpenURL("http://itunes.apple.com/de/app/mix-max-ipad-edition/id364619531?mt=8");
+            Application.OpenURL("http://itunes.apple.com/de/app/mix-max-ipad-edition/id364619531?mt=8");
         }
         else if (strIdent == "box2") {
-            UnityEngine.Application.OpenURL("http://itunes.apple.com/de/app/think-training-fur-den-kopf/id366449216?mt=8");
+            Application.OpenURL("http://itunes.apple.com/de/app/think-training-fur-den-kopf/id366449216?mt=8");
         }
-        else {
-            // Any other identifier is ignored.
-            if (strIdent == "box3") {
-                UnityEngine.Application.OpenURL("http://itunes.com/GarrozaDigitalGmbH");
-            }
+        else if (strIdent == "box3") {
+            Application.OpenURL("http://itunes.com/GarrozaDigitalGmbH");
         }
     }
     
@@ -65,9 +63,9 @@ public class MenuMore : MenuScript {
     }
     
     public override void FadeOutDone() {
-        UnityEngine.Debug.Log("Fade Out Done with " + this.m_iNextScene);
+        Debug.Log("Fade Out Done with " + this.m_iNextScene);
         switch (this.m_iNextScene) {
-            case 0:
+            case (int)MainLoop.eState.MENU_MAIN:
                 // The main menu is activated and made the active script before its fade-in starts.
                 this.m_MainMenu.SetActive(true);
                 this.SetActive(false);

@@ -291,7 +291,7 @@ public class MenuResult:MenuScript
 					{
 						m_iButtonIndex=i_loop;
 						m_ButtonScriptArray[i_loop].StartAnimation("pressed"+Helper.instance.GetDirectionPostFix());
-						Helper.instance.PlaySound(0);
+						Helper.instance.PlaySound((int)MainLoop.eSound.CLICK);
 						m_bBlockInput=true;
 						m_bAnimating=true;
 					}

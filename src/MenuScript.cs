@@ -218,7 +218,7 @@ public class MenuScript : MonoBehaviour
 						
 						if (m_ButtonScriptArray[i].m_bPlayClickSound) 
 						{
-							Helper.instance.PlaySound(0);
+							Helper.instance.PlaySound((int)MainLoop.eSound.CLICK);
 						}
 						
 						m_bBlockInput = true;
