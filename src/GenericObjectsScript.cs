@@ -165,8 +165,8 @@ public class GenericObjectsScript : MonoBehaviour
 				backgroundFadingValue =0.0f;
 				// At the end of the fade each material takes its own _BlendTex as its new _MainTex,
 				// and _Blend is reset to 0 so the next fade starts clean.
-				m_Background.renderer.sharedMaterial.SetTexture("_MainTex",(Texture2D)m_Background.renderer.sharedMaterial.GetTexture("_BlendTex"));
-				 m_Background2.renderer.sharedMaterial.SetTexture("_MainTex",(Texture2D)m_Background2.renderer.sharedMaterial.GetTexture("_BlendTex"));
+				m_Background.renderer.sharedMaterial.SetTexture("_MainTex",m_Background.renderer.sharedMaterial.GetTexture("_BlendTex"));
+				 m_Background2.renderer.sharedMaterial.SetTexture("_MainTex",m_Background2.renderer.sharedMaterial.GetTexture("_BlendTex"));
 				m_Background.renderer.sharedMaterial.SetFloat("_Blend",0.0f);
 				m_Background2.renderer.sharedMaterial.SetFloat("_Blend",0.0f);
 			}

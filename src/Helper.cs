@@ -59,7 +59,7 @@ public class Helper
         }
         else
         {
-            m_strDocPath = (m_strDocPath.Substring(0, m_strDocPath.Length - 6));
+            m_strDocPath = m_strDocPath.Substring(0, m_strDocPath.Length - 6);
             Debug.Log(m_strDocPath);
         }
         LoadLoca();

@@ -231,8 +231,7 @@ public class MenuMain : MenuScript
 					if( !m_ButtonScriptArray[index].m_Root.gameObject.active )
 						continue;
 						
-					Vector3 vPosOfButton = vMousePos;
-					if( m_ButtonScriptArray[index].CheckForClick( vPosOfButton ) )
+					if( m_ButtonScriptArray[index].CheckForClick( vMousePos ) )
 					{
 						if( m_ButtonScriptArray[index] is WischButtonScript )
 						{
@@ -278,9 +277,7 @@ public class MenuMain : MenuScript
 			//check for mouse pressed on buttons
 			for( int index=0; index<m_ButtonScriptArray.Length; index++ )
 			{
-				Vector3 vPosOfButton = vMousePos;
-	
-				if( m_ButtonScriptArray[index].CheckForClick( vPosOfButton ) )
+				if( m_ButtonScriptArray[index].CheckForClick( vMousePos ) )
 				{
 					//set pressed true -> so we can release on every button
 					m_bPressed = true;

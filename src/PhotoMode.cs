@@ -300,22 +300,22 @@ public class PhotoMode : MenuScript
 				if( width < 160 && width < height)
 				{
 					targetWidth = 160;
-					targetHeight = (int)(((float)height / (float)width) * 160);
+					targetHeight = (int)(((float)height / width) * 160);
 				}
 				if( height < 160 && width >= height)
 				{
 					targetHeight = 160;
-					targetWidth = (int)(((float)width / (float)height) * 160);
+					targetWidth = (int)(((float)width / height) * 160);
 				}
 				else if(width > height)
 				{
 					targetHeight = 160;
-					targetWidth = (int)((float)targetHeight / (float)height * width);
+					targetWidth = (int)((float)targetHeight / height * width);
 				}
 				else
 				{
 					targetWidth = 160;
-					targetHeight = (int)((float)targetWidth / (float)width * height);
+					targetHeight = (int)((float)targetWidth / width * height);
 				}
 
 				m_PreScaledTex = ScaleTexture(m_PreviewTex, targetWidth, targetHeight);
@@ -337,8 +337,7 @@ public class PhotoMode : MenuScript
 			
 			// Shows how many more photos can still be placed: the smaller of free slots and
 			// remaining files.
-			string messageText = Helper.instance.GetLoca("photo_msg_loading").Replace("[value]", (System.Math.Min(32 - i, m_MyPhotoFiles.Count)).ToString());
-			m_Message.text = messageText;
+			m_Message.text = Helper.instance.GetLoca("photo_msg_loading").Replace("[value]", System.Math.Min(32 - i, m_MyPhotoFiles.Count).ToString());
 			yield return new WaitForSeconds(0.1f);
 		}
 		m_bSaveTex = true;
@@ -388,7 +387,7 @@ public class PhotoMode : MenuScript
 		// Leaves fullscreen so the Finder window becomes visible.
 		Screen.fullScreen = false;
 		
-		System. Diagnostics.Process p = new System.Diagnostics.Process(); 
+		System.Diagnostics.Process p = new System.Diagnostics.Process(); 
 
 		// Quoting keeps paths with spaces such as "My Photos" as one argument for open.
 		p.StartInfo.Arguments = "\"" + itemPath + "\"";
@@ -407,8 +406,7 @@ public class PhotoMode : MenuScript
 	public override void StartFadeIn(bool FadeDirection)
 	{
 		
-		string messageText = Helper.instance.GetLoca("photo_msg_init").Replace("[value]", Helper.instance.GetNumCustomPictures().ToString());
-		m_Message.text = messageText;
+		m_Message.text = Helper.instance.GetLoca("photo_msg_init").Replace("[value]", Helper.instance.GetNumCustomPictures().ToString());
 		
 		SetActive(true);
 		Init();
@@ -460,7 +458,7 @@ public class PhotoMode : MenuScript
 		}
 		// Depth grows with lower rows and higher columns, giving each card a distinct z so
 		// overlaps draw in a fixed order.
-		card.m_Root.position = new Vector3(x*width + xPos, -y*height + yPos, (y_count - y) * ((float)x_count + (float)x)*0.1f);
+		card.m_Root.position = new Vector3(x*width + xPos, -y*height + yPos, (y_count - y) * ((float)x_count + x)*0.1f);
 	}
 
 	public override void FadeOutDone()
@@ -984,15 +982,11 @@ public class PhotoMode : MenuScript
 				
 				if( width < 160 && width < height)
 				{
-					Texture2D helpText = new Texture2D(160, 160); 
-					helpText = ScaleTexture(m_PreviewTex, 160, (int)(height / width * 160));
-					m_PreviewTex = helpText;
+					m_PreviewTex = ScaleTexture(m_PreviewTex, 160, (int)(height / width * 160));
 				}
 				if(height < 160 && width >= height)
 				{
-					Texture2D helpText = new Texture2D(160, 160); 
-					helpText = ScaleTexture(m_PreviewTex, (int)(width / height * 160), 160);
-					m_PreviewTex = helpText;
+					m_PreviewTex = ScaleTexture(m_PreviewTex, (int)(width / height * 160), 160);
 				}
 				if(width > height)
 				{
@@ -1148,8 +1142,8 @@ public class PhotoMode : MenuScript
 		
 		// Simplifies to 1/targetWidth, a UV step per output pixel; e.g. a 320-wide target samples
 		// the source at u = 0, 1/320, 2/320 and so on.
-		float sourceXInc = (((float)1/txSource.width) * ((float)txSource.width/ targetWidth));
-		float sourceYinc = (((float)1/txSource.height) * ((float)txSource.height/targetHeight));
+		float sourceXInc = ((1f/txSource.width) * ((float)txSource.width/ targetWidth));
+		float sourceYinc = ((1f/txSource.height) * ((float)txSource.height/targetHeight));
 		// Pixels are laid out row by row, so i % targetWidth is the column and i / targetWidth the
 		// row, both mapped to UV space for bilinear sampling.
 		for (int i = 0; i< pxls.Length; i++)pxls[i]= txSource.GetPixelBilinear((sourceXInc * ((float)i% targetWidth)),(sourceYinc * Mathf.Floor((float)(i/(targetWidth)))));
@@ -1180,14 +1174,12 @@ public class PhotoMode : MenuScript
 	
 	public object SelectDiscList(ICollection list, object selected, GUIStyle defaultStyle) 
 	{
-		int i = 0;
 		foreach (DirectoryInfo entry in list)
 		{
 			if (GUILayout.Button(entry.ToString(), defaultStyle))
 			{
 				selected = (selected == entry) ? null : entry;
 			}
-			i++;
 		}
 		
 		return selected;
@@ -1196,22 +1188,18 @@ public class PhotoMode : MenuScript
 	
 	public object SelectDirectoryList(DirectoryInfo[] list, object selected, GUIStyle defaultStyle) 
 	{
-		int i = 0;
 		foreach (DirectoryInfo entry in list)
 		{
-			string sign = "";
-			if (GUILayout.Button(sign + entry.FullName, defaultStyle))
+			if (GUILayout.Button(entry.FullName, defaultStyle))
 			{
 				selected = (selected == entry) ? null : entry;
 			}
-			i++;
 		}
 		return selected;
 	}
 	
 	public object SelectFileList(FileInfo[] list, object selected, GUIStyle defaultStyle) 
 	{
-		int i = 0;
 		foreach (FileInfo entry in list)
 		{
 			if(checkForExtension(entry))
@@ -1221,7 +1209,6 @@ public class PhotoMode : MenuScript
 					selected = (selected == entry) ? null : entry;
 				}
 			}
-			i++;
 		}
 		return selected;
 	}
