@@ -10,8 +10,8 @@ public class Helper
     private const string MAC_STRING = "/Memory HD.app/Contents/Data";
     private static Helper _instance;
     private static string[] fileArray;
-    private static string m_strSourcePathString = string.Empty;
-    private static string m_strPersistentPathString = string.Empty;
+    private static string m_strSourcePath = string.Empty;
+    private static string m_strPersistentPath = string.Empty;
     private static string m_strDocPath;
 
     private static LocaObject[] m_LocaArray;

@@ -714,7 +714,7 @@ public class MenuMain : MenuScript
 				int iMode = ((WischButtonScript)m_ButtonScriptArray[4]).GetIndex();
 
 				
-					//which game mode?
+					//how many players?
 				int iPlayers = 1;
 				if( iMode == 2 )
 				{
